@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class rupbtn : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		// A square button with a side of one fifteenth of the screen width, centred on its
+		// position.
+		float x = Screen.width / 15.0f;
+		float y = x;
+		float px = -(x/2);
+		float py = -(x/2);
+		this.gameObject.guiTexture.pixelInset = new Rect(px,py,x,y);
+		
+		// The width cancels out, leaving viewport position (0.83, 0.35).
+		float pvx = Screen.width * (0.83f/Screen.width);
+		float pvy = Screen.height * (0.35f/Screen.height);
+		transform.position = new Vector3(pvx,pvy,0);
+	}
+}
