@@ -159,8 +159,8 @@ public static class Levels
         var fountain = Thing("Fountain", "Fountain", V(4.3f, 0.5f, -12), 2);
         fountain.AddComponent<ParticleEmitter>();
         fountain.AddComponent<hunsui>();
-        // Trigger zones: the gate ahead of home, and each door behind the spot it returns the player to.
-        Thing("mon", null, V(-1.692f, 1, -14), 3, true).AddComponent<mon>();
+        // Trigger zones: the gate just ahead of the home spot, and each door behind the spot it returns the player to.
+        Thing("mon", null, V(-1.692f, 1, -9.5f), 3, true).AddComponent<mon>();
         Thing("tosyositu", null, V(-25.45f, 1, -26.06f), 1, true).AddComponent<tosyositu>();
         Thing("heya", null, V(-10.3f, 1, 28.5f), 1, true).AddComponent<heya>();
         Thing("hashi", null, V(-48, 1, 0.88f), 1, true).AddComponent<hashi>();
@@ -194,20 +194,21 @@ public static class Levels
         Thing("evemarkpar", "evemarkpar", V(0, -5, 0)).AddComponent<ParticleSystem>();
         Thing("usagi_eve", null, V(0, -5, 0), 0.6f).AddComponent<usagi_eve>();
         // The room (heya): its props, the family altar and the exit door behind the arrival spot.
-        Thing("atari_desk", null, V(0.7f, 0.9f, -1), 0.8f).AddComponent<atari_desk>();
-        Thing("atari_tansu", null, V(4.7f, 0.9f, -1), 0.8f).AddComponent<atari_tansu>();
-        Thing("atari_tv", null, V(0.7f, 0.9f, 1), 0.8f).AddComponent<atari_tv>();
-        Thing("atari_hon", null, V(4.7f, 0.9f, 1), 0.8f).AddComponent<atari_hon>();
+        Thing("atari_desk", null, V(5.2f, 0.9f, -1.5f), 0.8f).AddComponent<atari_desk>();
+        Thing("atari_tansu", null, V(5.2f, 0.9f, 1), 0.8f).AddComponent<atari_tansu>();
+        Thing("atari_tv", null, V(5.2f, 0.9f, 3.5f), 0.8f).AddComponent<atari_tv>();
+        Thing("atari_hon", null, V(-2.5f, 0.5f, -1.5f), 0.8f).AddComponent<atari_hon>();
         Thing("atari_bed", null, V(2.732f, 0.5f, 3.3f), 0.8f).AddComponent<atari_bed>();
-        Thing("butudan", "butudan", V(-1.5f, 0.8f, -1), 0.8f).AddComponent<butudan>();
+        Thing("butudan", "butudan", V(-2, 0.8f, 3.5f), 0.8f).AddComponent<butudan>();
         Thing("heya_tobira", "heya_tobira", V(2.73f, 1, -5.5f), 1, true).AddComponent<heya_tobira>();
         // The library (tosyositu): three shelves and the exit door.
         Thing("hondana1", null, V(58.5f, 1.2f, 1.7f), 0.8f).AddComponent<hondana1>();
         Thing("hondana2", null, V(54.48f, 1, 2.4f), 0.8f).AddComponent<hondana2>();
         Thing("hondana3", null, V(51, 1.2f, 1.7f), 0.8f).AddComponent<hondana3>();
         Thing("tosyo_tobira", "tosyo_tobira", V(61.1f, 1, -6), 1, true).AddComponent<tosyositu_tobira>();
-        // The forest bridge, walked along x: its exit behind the arrival spot, its end past the rabbit.
-        Thing("hasi_deguti", null, V(-168.5f, 9, 82), 1, true).AddComponent<hasi_deguti>();
-        Thing("hashi_syuuten", null, V(-100, 9, 82), 1, true).AddComponent<hashi_syuuten>();
+        // The forest bridge, walked along x: its exit behind the arrival spot, its end past the rabbit,
+        // both zones raised above the line of sight from the camera, which looks up from below.
+        Thing("hasi_deguti", null, V(-168.5f, 10, 82), 1, true).AddComponent<hasi_deguti>();
+        Thing("hashi_syuuten", null, V(-100, 10, 82), 1, true).AddComponent<hashi_syuuten>();
     }
 }

@@ -38,7 +38,7 @@ public static class Host
     static void Command(Watcher host, string[] w)
     {
         bool named = w.Length > 1 && !char.IsDigit(w[1][0]);
-        Vector2 at = named ? Locate(w[1]) : w.Length > 2 ? new Vector2(Int(w[1]), Int(w[2])) : new Vector2();
+        Vector2 at = w[0] != "tap" && w[0] != "hold" && w[0] != "drag" ? new Vector2() : named ? Locate(w[1]) : new Vector2(Int(w[1]), Int(w[2]));
         switch (w[0])
         {
             case "wait":
@@ -56,6 +56,9 @@ public static class Host
             case "key":
                 if (w[1] != "escape") throw new ArgumentException("only the escape key is known");
                 host.Frame(null, true);
+                break;
+            case "where":
+                foreach (var g in Engine.Objects) if (g.name == w[1]) Console.Out.WriteLine("  where " + g.name + " " + g.transform.position + " active " + g.activeInHierarchy + " flags " + string.Join(",", Enumerable.Range(0, 100).Where(i => Game.game_flag[i] != 0)));
                 break;
             case "show":
                 host.Show();

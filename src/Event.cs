@@ -1690,7 +1690,7 @@ public class Event : MonoBehaviour {
 			case 39:
 				conver_eve.read("02event", 74, 2);
 				if(conver_eve.kaiwa() == false) {
-					eve_state = 41;
+					eve_state = 40;
 				}
 				break;
 			case 40:
