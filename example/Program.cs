@@ -57,9 +57,6 @@ public static class Host
                 if (w[1] != "escape") throw new ArgumentException("only the escape key is known");
                 host.Frame(null, true);
                 break;
-            case "where":
-                foreach (var g in Engine.Objects) if (g.name == w[1]) Console.Out.WriteLine("  where " + g.name + " " + g.transform.position + " active " + g.activeInHierarchy + " flags " + string.Join(",", Enumerable.Range(0, 100).Where(i => Game.game_flag[i] != 0)));
-                break;
             case "show":
                 host.Show();
                 break;
