@@ -199,7 +199,7 @@ public static class Levels
         Thing("atari_tv", null, V(5.2f, 0.9f, 3.5f), 0.8f).AddComponent<atari_tv>();
         Thing("atari_hon", null, V(-2.5f, 0.5f, -1.5f), 0.8f).AddComponent<atari_hon>();
         Thing("atari_bed", null, V(2.732f, 0.5f, 3.3f), 0.8f).AddComponent<atari_bed>();
-        Thing("butudan", "butudan", V(-2, 0.8f, 3.5f), 0.8f).AddComponent<butudan>();
+        Thing("butudan", "butudan", V(0.5f, 0.8f, 3.3f), 0.8f).AddComponent<butudan>();
         Thing("heya_tobira", "heya_tobira", V(2.73f, 1, -5.5f), 1, true).AddComponent<heya_tobira>();
         // The library (tosyositu): three shelves and the exit door.
         Thing("hondana1", null, V(58.5f, 1.2f, 1.7f), 0.8f).AddComponent<hondana1>();

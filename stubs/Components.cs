@@ -242,7 +242,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // The nearest collider on the ray, triggers included; character controllers are not hit.
+        // The nearest collider on the ray, triggers included; character controllers and colliders that
+        // the ray starts inside are not hit.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
@@ -265,7 +266,7 @@ namespace UnityEngine
         {
             Vector3 min, max;
             col.Bounds(out min, out max);
-            float near = 0, far = float.MaxValue;
+            float near = float.MinValue, far = float.MaxValue;
             float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
             float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
             distance = 0;
@@ -282,7 +283,7 @@ namespace UnityEngine
                 if (near > far) return false;
             }
             distance = near;
-            return true;
+            return near > 0;
         }
 
         internal static bool Overlap(Collider a, Collider b)

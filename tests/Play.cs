@@ -47,6 +47,15 @@ static class Play
         return path;
     }
 
+    // The last place and turn that show printed for the player or the camera: x, y, z, then the angles.
+    public static float[] Pose(string output, string what)
+    {
+        var m = System.Text.RegularExpressions.Regex.Matches(output, what + @" at \(([^)]*)\) turned \(([^)]*)\)");
+        Assert.True(m.Count > 0, "no pose of " + what + " in:\n" + output);
+        var last = m[m.Count - 1];
+        return (last.Groups[1].Value + ", " + last.Groups[2].Value).Split(", ").Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+    }
+
     // The lines that come after the first line starting with the marker.
     public static string After(string output, string marker)
     {
