@@ -79,3 +79,64 @@ public class MapTests
         Assert.Contains("showing usa", rabbit);
     }
 }
+
+public class SeatAndFountainTests
+{
+    [Fact]
+    public void ATapSitsOnTheBenchAndAnotherStandsUp()
+    {
+        string output = Play.Run(Play.Continue + "tap bench\nwait 2\nshow\ntap bench\nwait 2\nshow\n", Play.Saved(-3.6f, 0.938f, -6f, 270, 1));
+        string[] shows = output.Split("level test, mode ");
+        Assert.StartsWith("2", shows[1]);
+        float[] seat = Play.Pose(shows[1], "Player"), stood = Play.Pose(shows[2], "Player");
+        Assert.Equal(new[] { -4.44f, 1.03f, -6f, 0, 90, 0 }, seat, new Near());
+        Assert.StartsWith("1", shows[2]);
+        Assert.Equal(new[] { -3.99f, 0.93f, -6f, 0, 90, 0 }, stood, new Near());
+    }
+
+    [Fact]
+    public void TheRabbitsBenchTakesASeatOnlyOnceFlagEightIsSet()
+    {
+        string before = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-6.6f, 0.938f, -6f, 270, 1));
+        Assert.DoesNotContain("game_mode 1 -> 2", before);
+        string after = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-6.6f, 0.938f, -6f, 270, 8, 24));
+        Assert.Contains("game_mode 1 -> 2", after);
+    }
+
+    [Fact]
+    public void TheFountainSwitchesOnAndOffWithinFourUnits()
+    {
+        string near = Play.Run(Play.Continue + "tap Fountain\nwait 2\ntap Fountain\nwait 2\n", Play.Saved(4.3f, 0.938f, -9f, 180, 1));
+        Assert.Contains("game_flag[50] = 0", Play.After(near, "game_flag[50] = 1"));
+        string far = Play.Run(Play.Continue + "tap Fountain\nwait 2\n", Play.Saved(4.3f, 0.938f, -6.5f, 180, 1));
+        Assert.DoesNotContain("game_flag[50]", far);
+    }
+
+    class Near : System.Collections.Generic.IEqualityComparer<float>
+    {
+        public bool Equals(float a, float b) { return Math.Abs(a - b) < 0.015f; }
+        public int GetHashCode(float a) { return 0; }
+    }
+}
+
+public class RoomTests
+{
+    // From the room's door on the map: into the room, a tap on the bed from the door and then from
+    // beside it, a walk to the family altar and a tap on it.
+    [Theory]
+    [InlineData("says: A family altar.")]
+    [InlineData("says: The family altar. There is a photo on it.", 7)]
+    [InlineData("says: The family altar. The photo is clear now.", 7, 27)]
+    public void RoomPropsTalkWhenNearAndTheAltarsLineFollowsFlagsSevenAndTwentySeven(string line, params int[] flags)
+    {
+        string output = Play.Run(Play.Continue + "hold DOWNbtn 25\nwait 100\ntap 640 700\nwait 40\ntap sentaku1\nwait 250\ntap 640 700\nwait 5\n"
+            + "tap atari_bed\nwait 5\nhold UPbtn 64\ntap atari_bed\nwait 40\ntap 640 700\nwait 5\nhold LEFTbtn 25\ntap butudan\nwait 60\nshow\n",
+            Play.Saved(-10.3f, 0.94f, 25.97f, 180, flags));
+        string room = Play.After(output, "says: A small room. Someone lives here.");
+        Assert.Equal(2, room.Split("says: A bed.")[0].Split("game_mode 1 -> 2").Length);
+        string bed = Play.After(room, "says: A bed.");
+        Assert.Contains("game_mode 2 -> 1", bed);
+        Assert.Contains(line, bed);
+        Assert.Contains("showing hgirl6", Play.After(bed, line));
+    }
+}
