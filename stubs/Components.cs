@@ -113,6 +113,7 @@ namespace UnityEngine
     {
         float playVolume = 1;
         int startFrame = -1;
+        AudioClip started;
         public AudioClip clip;
         public bool loop;
 
@@ -125,8 +126,9 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (!isPlaying && clip != null) Engine.Report("sound: " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
+            if ((!isPlaying || clip != started) && clip != null) Engine.Report("sound: " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
             startFrame = Engine.frame;
+            started = clip;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -45,6 +45,15 @@ public class StoryTests
     }
 
     [Fact]
+    public void TheAtticMonologueEndsWithItsLastNarrationAndTheMusicFadeBeforeGoingBack()
+    {
+        string output = Play.Run(Play.Continue + "hold UPbtn 40\nwait 100\ntap 640 700\nwait 40\ntap sentaku1\n" + Play.Clicks(60),
+            Play.Saved(-1.692f, 0.938f, -6.055f, 180, 24, 7, 8));
+        InOrder(output, "level: event", "says: In the attic the girl talks to herself (11 of 17).", "sound: bgm plays event2",
+            "says: In the attic the girl talks to herself (16 of 17).", "says: In the attic the girl talks to herself (17 of 17).", "level: test", "game_flag[28] = 1");
+    }
+
+    [Fact]
     public void TheLastGateLeadsToTheEndingCreditsAndBackPutsTheTitleBackWithTheFlagsCleared()
     {
         string output = Play.Run(Play.Continue + "hold UPbtn 40\nwait 100\ntap 640 700\nwait 40\ntap sentaku1\n" + Play.Clicks(45)
