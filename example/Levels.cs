@@ -148,19 +148,19 @@ public static class Levels
         Thing("ba-ru", "ba-ru", V(33.7f, 0.5f, -15.6f), 0, false, 0, 270).renderer.enabled = false;
         Thing("evemark", null, V(0, -5, 0), 6).AddComponent<evemark>().transform.localScale = V(0.1f, 0.1f, 0.1f);
         Thing("evemarkpar", "evemarkpar", V(0, -5, 0)).AddComponent<ParticleSystem>();
-        // Tap targets around the house, within a short walk of the player's home spot.
+        // Tap targets around the house, each in its own direction from the player's home spot.
         Thing("bench", null, V(-4.7f, 0.5f, -6), 1, false, 90).AddComponent<bench>();
-        Thing("bench_usa", null, V(-7.7f, 0.5f, -6), 1, false, 90).AddComponent<bench_usa>();
-        Thing("bech_break", null, V(-10.7f, 0.7f, -6), 1).AddComponent<bech_break>();
+        Thing("bench_usa", null, V(-6.2f, 0.5f, -1.5f), 1, false, 90).AddComponent<bench_usa>();
+        Thing("bech_break", null, V(-9, 0.7f, -3), 1).AddComponent<bech_break>();
         Thing("gomibako", null, V(1.3f, 0.5f, -9), 1).AddComponent<gomibako>();
-        Thing("hairenai", null, V(-4.7f, 0.9f, -9), 1).AddComponent<hairenai>();
-        Thing("atari_jihanki", null, V(-7.7f, 1, -9), 1).AddComponent<atari_jihanki>();
-        Thing("atari_otearai", null, V(-10.7f, 1, -9), 1).AddComponent<atari_otearai>();
+        Thing("hairenai", null, V(-7.5f, 0.9f, -11), 1).AddComponent<hairenai>();
+        Thing("atari_jihanki", null, V(-10.5f, 1, -9.5f), 1).AddComponent<atari_jihanki>();
+        Thing("atari_otearai", null, V(6.5f, 1, -2.5f), 1).AddComponent<atari_otearai>();
         var fountain = Thing("Fountain", "Fountain", V(4.3f, 0.5f, -12), 2);
         fountain.AddComponent<ParticleEmitter>();
         fountain.AddComponent<hunsui>();
         // Trigger zones: the gate just ahead of the home spot, and each door behind the spot it returns the player to.
-        Thing("mon", null, V(-1.692f, 1, -9.5f), 3, true).AddComponent<mon>();
+        Thing("mon", null, V(-1.692f, 1, -9.5f), 2, true).AddComponent<mon>();
         Thing("tosyositu", null, V(-25.45f, 1, -26.06f), 1, true).AddComponent<tosyositu>();
         Thing("heya", null, V(-10.3f, 1, 28.5f), 1, true).AddComponent<heya>();
         Thing("hashi", null, V(-48, 1, 0.88f), 1, true).AddComponent<hashi>();
@@ -194,9 +194,9 @@ public static class Levels
         Thing("evemarkpar", "evemarkpar", V(0, -5, 0)).AddComponent<ParticleSystem>();
         Thing("usagi_eve", null, V(0, -5, 0), 0.6f).AddComponent<usagi_eve>();
         // The room (heya): its props, the family altar and the exit door behind the arrival spot.
-        Thing("atari_desk", null, V(5.2f, 0.9f, -1.5f), 0.8f).AddComponent<atari_desk>();
+        Thing("atari_desk", null, V(5.7f, 0.9f, -2), 0.8f).AddComponent<atari_desk>();
         Thing("atari_tansu", null, V(5.2f, 0.9f, 1), 0.8f).AddComponent<atari_tansu>();
-        Thing("atari_tv", null, V(5.2f, 0.9f, 3.5f), 0.8f).AddComponent<atari_tv>();
+        Thing("atari_tv", null, V(-2.5f, 0.9f, 1.5f), 0.8f).AddComponent<atari_tv>();
         Thing("atari_hon", null, V(-2.5f, 0.5f, -1.5f), 0.8f).AddComponent<atari_hon>();
         Thing("atari_bed", null, V(2.732f, 0.5f, 3.3f), 0.8f).AddComponent<atari_bed>();
         Thing("butudan", "butudan", V(0.5f, 0.8f, 3.3f), 0.8f).AddComponent<butudan>();

@@ -97,9 +97,9 @@ public class SeatAndFountainTests
     [Fact]
     public void TheRabbitsBenchTakesASeatOnlyOnceFlagEightIsSet()
     {
-        string before = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-6.6f, 0.938f, -6f, 270, 1));
+        string before = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-5.1f, 0.938f, -1.5f, 270, 1));
         Assert.DoesNotContain("game_mode 1 -> 2", before);
-        string after = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-6.6f, 0.938f, -6f, 270, 8, 24));
+        string after = Play.Run(Play.Continue + "tap bench_usa\nwait 2\n", Play.Saved(-5.1f, 0.938f, -1.5f, 270, 8, 24));
         Assert.Contains("game_mode 1 -> 2", after);
     }
 
