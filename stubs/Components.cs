@@ -157,8 +157,6 @@ namespace UnityEngine
 
         public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
 
-        public string playing { get; private set; }
-
         public bool Play(string animation)
         {
             AnimationState s = this[animation];
@@ -168,7 +166,6 @@ namespace UnityEngine
                 if (other != s && other.playing) { other.playing = false; other.time = 0; }
             }
             if (!s.playing) { s.playing = true; s.time = 0; }
-            playing = animation;
             return true;
         }
 
@@ -191,9 +188,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        internal bool playing;
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
     }
 
     public class Collider : Component
@@ -233,14 +230,11 @@ namespace UnityEngine
 
         // There is no level geometry: the floor is where the controller stands, so a move goes
         // all the way sideways and upwards, and downward motion stops at once.
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             transform.position += new Vector3(motion.x, Math.Max(0, motion.y), motion.z);
-            return motion.y < 0 ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
-
-    public enum CollisionFlags { None = 0, Below = 4 }
 
     public static class Physics
     {

@@ -16,7 +16,7 @@ namespace UnityEngine
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         internal static string pendingLevel;
         internal static int prefsWrites;
-        public static int frame { get; private set; }
+        internal static int frame { get; private set; }
         public static bool quit { get; internal set; }
 
         // What the engine has to tell: sounds played, ad and Java bridge calls, saves, quit.
@@ -168,7 +168,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         // The folder the assets are read from: Resources beside the program.
-        public static string Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path)
         {
@@ -202,7 +202,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         // A plain text file, one "key value" a line; UNITY_PLAYERPREFS names it.
-        public static string Path { get { return Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? "playerprefs.txt"; } }
+        internal static string Path { get { return Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? "playerprefs.txt"; } }
 
         static Dictionary<string, string> Read()
         {

@@ -27,7 +27,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { active = value; }
 
@@ -71,17 +70,10 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-        public GUIText guiText { get { return gameObject.guiText; } }
         public Renderer renderer { get { return gameObject.renderer; } }
-        public Light light { get { return gameObject.light; } }
-        public Camera camera { get { return gameObject.camera; } }
-        public AudioSource audio { get { return gameObject.audio; } }
         public Animation animation { get { return gameObject.animation; } }
-        public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
-        public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
     }
 
     public class Behaviour : Component
