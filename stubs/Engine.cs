@@ -204,9 +204,15 @@ namespace UnityEngine
         // A plain text file, one "key value" a line; UNITY_PLAYERPREFS names it.
         internal static string Path { get { return Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? "playerprefs.txt"; } }
 
+        static Dictionary<string, string> prefs;
+        static string prefsPath;
+
+        // The file is read once, when first asked for, and written whole on each Set.
         static Dictionary<string, string> Read()
         {
-            var prefs = new Dictionary<string, string>();
+            if (prefs != null && prefsPath == Path) return prefs;
+            prefs = new Dictionary<string, string>();
+            prefsPath = Path;
             if (!File.Exists(Path)) return prefs;
             foreach (string line in File.ReadAllLines(Path))
             {
@@ -218,8 +224,7 @@ namespace UnityEngine
 
         static void Set(string key, string value)
         {
-            var prefs = Read();
-            prefs[key] = value;
+            Read()[key] = value;
             File.WriteAllLines(Path, prefs.Select(p => p.Key + " " + p.Value));
             Engine.prefsWrites++;
         }
