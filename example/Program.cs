@@ -82,8 +82,11 @@ public static class Host
     {
         GameObject o = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(g => g.tag == name && g.activeInHierarchy);
         if (o == null) throw new ArgumentException("no object " + name);
-        Rect r = o.guiTexture != null ? o.guiTexture.GetScreenRect() : o.guiText != null ? o.guiText.GetScreenRect() : new Rect();
-        if (o.guiTexture != null || o.guiText != null) return new Vector2((int)(r.x + r.width / 2), (int)(r.y + r.height / 2));
+        if (o.guiTexture != null || o.guiText != null)
+        {
+            Rect r = o.guiTexture != null ? o.guiTexture.GetScreenRect() : o.guiText.GetScreenRect();
+            return new Vector2((int)(r.x + r.width / 2), (int)(r.y + r.height / 2));
+        }
         Camera cam = Camera.main;
         if (cam == null) throw new ArgumentException("no main camera");
         Vector3 p = Quaternion.Inverse(cam.transform.rotation) * (o.transform.position - cam.transform.position);
@@ -110,7 +113,7 @@ public static class Host
                 if (!c.pageend) { shown.Remove(c); continue; }
                 if (!shown.Add(c)) continue;
                 if (c.Conv[c.pagecount].syubetu == "@sel") output.WriteLine("choice: " + c.sentaku1.guiText.text + " | " + c.sentaku2.guiText.text);
-                else output.WriteLine("says: " + c.tex.guiText.text.Replace("\r", "").Replace("\n", " / "));
+                else output.WriteLine("says: " + OneLine(c.tex.guiText.text));
             }
             if (Game.game_mode != mode) output.WriteLine("game_mode " + mode + " -> " + Game.game_mode);
             mode = Game.game_mode;
@@ -120,6 +123,10 @@ public static class Host
                 flags[i] = Game.game_flag[i];
             }
         }
+
+        // A text as one printed line: line breaks shown as " / ", the carriage returns of the
+        // dialogue files dropped.
+        static string OneLine(string text) { return text.Replace("\r", "").Replace("\n", " / "); }
 
         public void Show()
         {
@@ -139,7 +146,7 @@ public static class Host
                 if (o.guiText != null && o.guiText.enabled && o.guiText.text.Length > 0)
                 {
                     Rect r = o.guiText.GetScreenRect();
-                    output.WriteLine(FormattableString.Invariant($"  text {o.name} at ({r.x:0}, {r.y:0}): {o.guiText.text.Replace("\r", "").Replace("\n", " / ")}"));
+                    output.WriteLine(FormattableString.Invariant($"  text {o.name} at ({r.x:0}, {r.y:0}): {OneLine(o.guiText.text)}"));
                 }
             }
         }
