@@ -16,7 +16,7 @@ public static class Host
     }
 
     // Commands, one a line, # starts a comment: wait N, tap X Y, hold X Y N, drag X Y X2 Y2,
-    // tap NAME, hold NAME N, key escape, show.
+    // tap NAME, hold NAME N, key escape [N], fps N, show.
     public static void Run(TextReader input, TextWriter output)
     {
         var host = new Watcher(output);
@@ -55,7 +55,10 @@ public static class Host
                 break;
             case "key":
                 if (w[1] != "escape") throw new ArgumentException("only the escape key is known");
-                host.Frame(null, true);
+                for (int i = 0; i < (w.Length > 2 ? Int(w[2]) : 1) && !Engine.quit; i++) host.Frame(null, true);
+                break;
+            case "fps":
+                Application.targetFrameRate = Int(w[1]);
                 break;
             case "show":
                 host.Show();

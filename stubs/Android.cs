@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         readonly string className;
 
@@ -29,6 +29,8 @@ namespace UnityEngine
         }
 
         public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
+
+        public void Dispose() { Engine.Report("java: release " + className); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -113,7 +113,6 @@ namespace UnityEngine
     {
         float playVolume = 1;
         int startFrame = -1;
-        AudioClip started;
         public AudioClip clip;
         public bool loop;
 
@@ -126,9 +125,9 @@ namespace UnityEngine
 
         public void Play()
         {
-            if ((!isPlaying || clip != started) && clip != null) Engine.Report("sound: " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
+            // Each call starts the clip again from its beginning, even while it plays.
+            if (clip != null) Engine.Report("sound: " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
             startFrame = Engine.frame;
-            started = clip;
         }
 
         public void PlayOneShot(AudioClip clip)

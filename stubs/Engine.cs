@@ -46,7 +46,7 @@ namespace UnityEngine
 
         static bool Running(MonoBehaviour m) { return m.enabled && m.gameObject.activeInHierarchy; }
 
-        // One frame at 60 frames a second, with the given touches and Back key.
+        // One frame at Application.targetFrameRate (60 unless set), with the given touches and Back key.
         public static void Frame(Touch[] touches, bool back)
         {
             Input.Set(touches, back);
@@ -117,11 +117,12 @@ namespace UnityEngine
     {
         static Touch[] current = new Touch[0];
         static Vector3 mouse;
-        static bool back;
+        static bool back, backBefore;
 
         internal static void Set(Touch[] touches, bool backKey)
         {
             current = touches ?? new Touch[0];
+            backBefore = back;
             back = backKey;
             if (current.Length > 0) mouse = current[0].position;
         }
@@ -135,12 +136,14 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Began; }
         public static bool GetMouseButton(int button) { return button == 0 && current.Length > 0; }
         public static bool GetKey(KeyCode key) { return key == KeyCode.Escape && back; }
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && back && !backBefore; }
     }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static int targetFrameRate = 60;
 
         // Takes effect at the end of the frame.
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
@@ -160,7 +163,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime { get { return 1f / 60; } }
+        public static float deltaTime { get { return 1f / Application.targetFrameRate; } }
     }
 
     public static class Resources
