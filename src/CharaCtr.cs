@@ -28,9 +28,8 @@ public class CharaCtr : MonoBehaviour {
 				transform.rotation = Quaternion.Euler(0,angleY,0);
 				moveDir = new Vector3(0,0,1);
 				moveDir = transform.TransformDirection(moveDir);
-				// deltaTime is applied here and again at Move, so the speed scales with deltaTime
-				// squared; at 60 fps one frame moves 300/3600, about 0.083 units.
-				moveDir *= 300;
+				// 5 units a second; deltaTime makes it this frame's step, about 0.083 units at 60 fps.
+				moveDir *= 5;
 				moveDir *= Time.deltaTime;
 				break;
 			
@@ -40,7 +39,7 @@ public class CharaCtr : MonoBehaviour {
 				transform.rotation = Quaternion.Euler(0,angleY + 90,0);
 				moveDir = new Vector3(0,0,1);
 				moveDir = transform.TransformDirection(moveDir);
-				moveDir *= 300;
+				moveDir *= 5;
 				moveDir *= Time.deltaTime;
 				break;
 			
@@ -50,7 +49,7 @@ public class CharaCtr : MonoBehaviour {
 				transform.rotation = Quaternion.Euler(0,angleY + 180,0);
 				moveDir = new Vector3(0,0,1);
 				moveDir = transform.TransformDirection(moveDir);
-				moveDir *= 300;
+				moveDir *= 5;
 				moveDir *= Time.deltaTime;
 				break;
 			
@@ -60,7 +59,7 @@ public class CharaCtr : MonoBehaviour {
 				transform.rotation = Quaternion.Euler(0,angleY + 270,0);
 				moveDir = new Vector3(0,0,1);
 				moveDir = transform.TransformDirection(moveDir);
-				moveDir *= 300;
+				moveDir *= 5;
 				moveDir *= Time.deltaTime;
 				break;
 				
@@ -69,8 +68,8 @@ public class CharaCtr : MonoBehaviour {
 				break;
 			}
 			// A constant downward pull keeps the controller grounded even when idle.
-			moveDir.y -= 300.0f*Time.deltaTime;
-			ctr.Move (moveDir * Time.deltaTime);
+			moveDir.y -= 5.0f*Time.deltaTime;
+			ctr.Move (moveDir);
 		}
 		
 		if(Game.game_mode == 4){
@@ -87,7 +86,7 @@ public class CharaCtr : MonoBehaviour {
 					transform.rotation = Quaternion.Euler(0,angleY + 90,0);
 					moveDir = new Vector3(0,0,1);
 					moveDir = transform.TransformDirection(moveDir);
-					moveDir *= 300;
+					moveDir *= 5;
 					moveDir *= Time.deltaTime;
 				}
 				break;
@@ -98,7 +97,7 @@ public class CharaCtr : MonoBehaviour {
 					transform.rotation = Quaternion.Euler(0,angleY + 270,0);
 					moveDir = new Vector3(0,0,1);
 					moveDir = transform.TransformDirection(moveDir);
-					moveDir *= 300;
+					moveDir *= 5;
 					moveDir *= Time.deltaTime;
 				}
 				break;
@@ -107,8 +106,8 @@ public class CharaCtr : MonoBehaviour {
 				animation.Play ("idle");
 				break;
 			}
-			moveDir.y -= 300.0f*Time.deltaTime;
-			ctr.Move (moveDir * Time.deltaTime);
+			moveDir.y -= 5.0f*Time.deltaTime;
+			ctr.Move (moveDir);
 		}
 	}
 }

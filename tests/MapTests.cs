@@ -8,13 +8,15 @@ public class MapTests
     [Fact]
     public void ButtonsWalkThePlayerRelativeToTheCameraAndTurnItAndHideInAConversation()
     {
-        string output = Play.Run(Play.Continue + "show\nhold UPbtn 13\nshow\nhold rRbtn 31\nhold RIGHTbtn 13\nshow\n"
-            + "hold LEFTbtn 13\nhold rLbtn 31\nhold UPbtn 28\ntap gomibako\nwait 30\nshow\n", Play.Saved(1.3f, 0.938f, -5.5f, 180));
+        string output = Play.Run(Play.Continue + "fps 30\nhold UPbtn 7\nfps 60\nshow\nhold UPbtn 13\nshow\nhold rRbtn 31\nhold RIGHTbtn 13\nshow\n"
+            + "hold LEFTbtn 13\nhold rLbtn 31\nhold UPbtn 28\ntap gomibako\nwait 30\nshow\n", Play.Saved(1.3f, 0.938f, -4.5f, 180));
         Assert.Contains("picture UPbtn at (175, 209) size 85 x 85", output);
         Assert.Contains("picture rLbtn at (930, 123) size 85 x 85", output);
         Assert.Contains("picture SAVEbtn at (560, 52) size 160 x 40", output);
         string[] shows = output.Split("level test, mode ");
         float[] walked = Play.Pose(shows[2], "Player"), turned = Play.Pose(shows[3], "Player"), camera = Play.Pose(shows[3], "MainCamera");
+        // A second's walk covers the same ground at 30 frames a second as at 60.
+        Assert.Equal(-5.5f, Play.Pose(shows[1], "Player")[2], 2);
         Assert.Equal(-6.5f, walked[2], 2);
         Assert.Equal(210, camera[4], 1);
         Assert.Equal(300, turned[4], 1);
