@@ -327,12 +327,13 @@ public class Event : MonoBehaviour {
 			case 10:
 				conver_eve.read("02event", 5, 1);
 				if(conver_eve.kaiwa() == false) {
+					kari = CAM.transform.position;
 					eve_state = 11;
 				}
 				break;
 			case 11:
-				// kari is taken on every frame of this step, so it follows the camera as it moves.
-				kari = CAM.transform.position;
+				// kari holds the camera's position from before this step; case 25 brings the camera
+				// back to it.
 				if(CAM.transform.position.z >= kari.z - 0.5f) {
 					CAM.transform.Translate(0, 0, -0.1f);
 				}
@@ -1442,13 +1443,13 @@ public class Event : MonoBehaviour {
 			case 16:
 				conver_eve.read("02event", 64, 1);
 				if(conver_eve.kaiwa() == false) {
+					kari = CAM.transform.position;
 					eve_state = 17;
 				}
 				break;
 			case 17:
-				// kari keeps the camera's last position. Case 18 snaps the camera back to it once
-				// the white flash ends.
-				kari = CAM.transform.position;
+				// kari keeps the camera's position from before the step back. Case 18 snaps the
+				// camera back to it once the white flash ends.
 				if(CAM.transform.position.z >= kari.z - 0.5f) {
 					CAM.transform.Translate(0, 0, -0.1f);
 				}
@@ -2119,11 +2120,15 @@ public class Event : MonoBehaviour {
 				}
 				break;
 			case 23:
-				BGM.audio.clip = (AudioClip) Resources.Load("event3");
-				BGM.audio.volume = 0.5f;
-				BGM.audio.Play();
+				if(isBGM == false) {
+					BGM.audio.clip = (AudioClip) Resources.Load("event3");
+					BGM.audio.volume = 0.5f;
+					BGM.audio.Play();
+					isBGM = true;
+				}
 				conver_eve.read("02event", 89, 2);
 				if(conver_eve.kaiwa() == false) {
+					isBGM = false;
 					eve_state = 34;
 				}
 				break;

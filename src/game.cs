@@ -283,12 +283,16 @@ public class Game : MonoBehaviour {
 					}
 					break;
 				case 6:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					PL.animation.Play("idle");
 					conver.read("01opening", 3, 1);
 					if (!conver.kaiwa()) {
+						isBGM = false;
 						eve_state = 7;
 						usa.renderer.enabled = true;
 					}
@@ -312,15 +316,15 @@ public class Game : MonoBehaviour {
 				case 8:
 					conver.read("01opening", 4, 1);
 					if (!conver.kaiwa()) {
+						kari = CAM.transform.position;
 						eve_state = 9;
 					}
 					break;
 				case 9:
-					kari = CAM.transform.position;
-					// kari is taken from the camera's position on this same frame, so this test
-					// always passes and the camera steps back 0.1 every frame of the fade. State
-					// 20 then moves it forward until its z is back to kari.z, which holds the
-					// value from the last frame of this state.
+					// kari holds the camera's position from before this state. The camera steps
+					// back 0.1 a frame during the fade; turned to about 173 degrees it faces -z, so
+					// stepping back raises z. State 20 moves it forward until its z is back down to
+					// kari.z.
 					if (CAM.transform.position.z >= kari.z - 0.5f) {
 						CAM.transform.Translate(0, 0, -0.1f);
 					}
@@ -332,7 +336,7 @@ public class Game : MonoBehaviour {
 					break;
 				case 20:
 					CAM.transform.Translate(0, 0, 0.1f);
-					if (CAM.transform.position.z >= kari.z) {
+					if (CAM.transform.position.z <= kari.z) {
 						eve_state = 21;
 					}
 					break;
@@ -528,12 +532,16 @@ public class Game : MonoBehaviour {
 					}
 					break;
 				case 6:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					PL.transform.rotation = Quaternion.Euler(0, 90, 0);
 					CAM.transform.rotation = Quaternion.Euler(0, CAM.transform.eulerAngles.y - 1, 0);
 					if (CAM.transform.eulerAngles.y < 174) {
+						isBGM = false;
 						eve_state = 7;
 					}
 					break;
@@ -750,9 +758,12 @@ public class Game : MonoBehaviour {
 					}
 						break;
 					case 1:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					PL.transform.position = new Vector3(32.6f, 0.265f, -12.2f);
 					PL.transform.rotation = Quaternion.Euler(0, 256, 0);
 					PL.animation.Play("neru_stop");	
@@ -760,6 +771,7 @@ public class Game : MonoBehaviour {
 					conver.tex.guiText.pixelOffset = new Vector2(conver.guiTexture.pixelInset.x + (conver.guiTexture.pixelInset.width / 2), conver.guiTexture.pixelInset.y + conver.guiTexture.pixelInset.height - (conver.guiTexture.pixelInset.height / 20));
 					if (!conver.kaiwa()) {
 						conver.tex.guiText.pixelOffset = new Vector2(conver.guiTexture.pixelInset.x + (conver.guiTexture.pixelInset.width / 40), conver.guiTexture.pixelInset.y + conver.guiTexture.pixelInset.height - (conver.guiTexture.pixelInset.height / 20));
+						isBGM = false;
 						eve_state = 11;
 					}
 						break;
@@ -930,13 +942,17 @@ public class Game : MonoBehaviour {
 					eve_state = 1;
 					break;
 				case 1:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					CAM.camera.enabled = true;
 					fadein(fade, 1, 0.02f);
 					if (isFade == false) {
 						fade_end(fade);
+						isBGM = false;
 						eve_state = 7;
 					}
 					break;
@@ -1091,11 +1107,15 @@ public class Game : MonoBehaviour {
 					}
 					break;
 					case 7:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					PL.animation.Play("okiru");
 					if (PL.animation["okiru"].time >= 0.9f) {
+						isBGM = false;
 						eve_state = 8;
 					}
 					break;
@@ -1252,11 +1272,15 @@ public class Game : MonoBehaviour {
 					}
 					break;
 				case 2:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					conver.read("02event", 55, 1);
 					if (!conver.kaiwa()) {
+						isBGM = false;
 						eve_state = 3;
 					}
 					break;
@@ -1382,11 +1406,15 @@ public class Game : MonoBehaviour {
 					}
 					break;
 					case 7:
-					BGM.audio.clip = Resources.Load("map") as AudioClip;
-					BGM.audio.volume = 0.5f;
-					BGM.audio.Play();
+					if (isBGM == false) {
+						BGM.audio.clip = Resources.Load("map") as AudioClip;
+						BGM.audio.volume = 0.5f;
+						BGM.audio.Play();
+						isBGM = true;
+					}
 					PL.animation.Play("okiru");
 					if (PL.animation["okiru"].time >= 0.9f) {
+						isBGM = false;
 						eve_state = 6;
 					}
 					break;

@@ -104,9 +104,9 @@ public class oped : MonoBehaviour {
 	void Update () {
 		
 		//---BackKey
-		if(Input.GetKey(KeyCode.Escape)){
-			// GetKey fires every frame the key is held, so in ending mode the reset and reload may
-			// repeat until the scene changes.
+		if(Input.GetKeyDown(KeyCode.Escape)){
+			// GetKeyDown fires only on the frame the key goes down, so a key still held after the
+			// reload to the title does not quit.
 			if(Game.game_flag[32]==0){
 				Application.Quit();
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // The story's kinds of step, played through the host.
@@ -17,10 +18,15 @@ public class StoryTests
     {
         string dir = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "example", "newgame.txt"))) dir = Path.GetDirectoryName(dir);
-        string output = Play.Run(File.ReadAllText(Path.Combine(dir, "example", "newgame.txt")));
+        string output = Play.Run(File.ReadAllText(Path.Combine(dir, "example", "newgame.txt")).Replace("tap 640 700\n", "show\ntap 640 700\n"));
         string rest = InOrder(output, "level: test", "says: Opening 1:", "says: Opening 2:", "says: Opening 3:", "says: Opening 4:",
             "says: Opening 5:", "says: Opening 6:", "game_mode 3 -> 1", "game_flag[1] = 1", "choice: Go through | Not now", "level: event");
         Assert.Contains("level: test", rest);
+        // The music starts once for the whole of its dialogue, and the camera, stepped back in the
+        // white flash after page 4, is back where it was.
+        Assert.Single(Regex.Matches(output, "sound: bgm plays map"));
+        string flash = Play.After(output, "says: Opening 4:").Split("says: Opening 6:")[0];
+        Assert.Single(Regex.Matches(flash, @"MainCamera at (\([^)]*\))").Select(m => m.Groups[1].Value).Distinct());
     }
 
     [Fact]
@@ -30,6 +36,7 @@ public class StoryTests
         string rest = InOrder(output, "game_flag[9] = 0", "game_flag[10] = 1", "says: The first marker: something grows by the road (4 of 4).",
             "level: event", "says: The homecoming (2 of 2).", "level: test", "game_flag[11] = 1", "game_flag[12] = 1");
         Assert.Contains("game_mode 3 -> 1", output.Substring(output.Length - rest.Length - 40));
+        Assert.Single(Regex.Matches(Play.After(output, "game_flag[11] = 1"), "sound: bgm plays map"));
     }
 
     [Fact]
@@ -57,7 +64,7 @@ public class StoryTests
     public void TheLastGateLeadsToTheEndingCreditsAndBackPutsTheTitleBackWithTheFlagsCleared()
     {
         string output = Play.Run(Play.Continue + "hold UPbtn 40\nwait 100\ntap 640 700\nwait 40\ntap sentaku1\n" + Play.Clicks(45)
-            + "wait 5600\nshow\nkey escape\nwait 2\nshow\n", Play.Saved(-1.692f, 0.938f, -6.055f, 180, 27, 7, 8));
+            + "wait 5600\nshow\nkey escape 5\nwait 2\nshow\n", Play.Saved(-1.692f, 0.938f, -6.055f, 180, 27, 7, 8));
         string credits = InOrder(output, "choice: Go through | Not now", "says: The attic at the end (11 of 11).", "level: op", "game_flag[32] = 1",
             "sound: bgm plays end");
         string[] shows = credits.Split("level op, mode ");
@@ -69,5 +76,15 @@ public class StoryTests
         Assert.Contains("game_flag[27] = 0", back);
         Assert.Contains("sound: bgm plays op (loop)", back);
         Assert.Contains("picture hajimekara", shows[2]);
+        Assert.DoesNotContain("quit", back);
+    }
+
+    [Fact]
+    public void ASceneOnTheMapStartsItsMusicOnceForItsWholeDialogue()
+    {
+        string output = Play.Run(Play.Continue + "tap evemark\n" + Play.Clicks(70), Play.Saved(-39.4f, 0.9f, 2.81f, 90, 21));
+        string scene = InOrder(output, "level: event", "level: test", "game_flag[23] = 1").Split("game_flag[23] = 0")[0];
+        Assert.Contains("says: The fourth marker: the boy in a hurry (13 of 13).", scene);
+        Assert.Single(Regex.Matches(scene, "sound: bgm plays map"));
     }
 }

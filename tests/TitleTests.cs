@@ -62,8 +62,9 @@ public class TitleTests
     public void BackQuitsOnTheTitleAndReturnsToItFromTheMap()
     {
         Assert.EndsWith("quit\n", Play.Run("wait 2\nkey escape\nwait 2\nshow\n"));
-        string output = Play.Run(Play.Continue + "key escape\nwait 2\nkey escape\n", Play.Saved(30.5f, 1.05f, -12.25f, 90, 12, 7));
+        string output = Play.Run(Play.Continue + "key escape 5\nwait 2\nshow\nkey escape\n", Play.Saved(30.5f, 1.05f, -12.25f, 90, 12, 7));
         string back = Play.After(output, "level: op");
+        Assert.Contains("level op, mode", back);
         Assert.Contains("java: jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin.activateGF(com.unity3d.player.UnityPlayer.currentActivity, true, true, true)", back);
         Assert.Contains("loadExitPopupAd(com.unity3d.player.UnityPlayer.currentActivity, oped)", back);
         Assert.Contains("game_flag[12] = 0", back);
