@@ -23,8 +23,10 @@ public class hunsui : MonoBehaviour {
 	void Update () {
 		if (Game.game_flag[50] == 1) {
 			hun.particleEmitter.maxEnergy = 2.1f;
+			isFunsui = true;
 		} else if (Game.game_flag[50] == 0) {
 			hun.particleEmitter.maxEnergy = 0;
+			isFunsui = false;
 		}
 
 		// Taps are ignored while a movement or turning button is held, so pressing a button does

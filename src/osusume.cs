@@ -52,6 +52,9 @@ public class osusume : MonoBehaviour {
 					if(guiTexture.HitTest(t.position)){
 						buttonStatusNext = BUTTON_STATUS.END;
 					}
+					else {
+						buttonStatusNext = BUTTON_STATUS.CANCEL;
+					}
 				}
 			}
 			break;
@@ -84,6 +87,9 @@ public class osusume : MonoBehaviour {
 					AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 					
 					adb.Call("show", currentActivity);
+					currentActivity.Dispose();
+					unityPlayer.Dispose();
+					adb.Dispose();
 				}
 				break;
 			case BUTTON_STATUS.UP:
