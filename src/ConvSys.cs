@@ -51,14 +51,14 @@ using UnityEngine;
 			string tem = "@event" + evenum.ToString();
 			
 			//取れた文字列/番号+2の文字数でイベントの始まりを検知する
-			int num = s + tem.Length + 2;
+			int start = s + tem.Length + 2;
 			
 			//テキストから終了命令の位置を見つける
 			int e = csvString.IndexOf("@/event"+evenum.ToString());
 			
 			//終了命令を含まない文章を見つける
-			int len = e - num - 2;
-			string con = csvString.Substring(num,len);
+			int len = e - start - 2;
+			string con = csvString.Substring(start,len);
 			
 			//改行文字を基準に一つ一つのセリフをうまく取れる配列を作る
 			string[] conArray = con.Split("\n"[0]);
