@@ -1,9 +1,5 @@
 public class downbtn : UnityEngine.MonoBehaviour
 {
-    public downbtn()
-    {
-    }
-
     private void Start()
     {
         float borderX, borderY;

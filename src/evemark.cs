@@ -16,10 +16,6 @@ public class evemark : UnityEngine.MonoBehaviour
 
     private bool isTenmetu;
 
-    public evemark()
-    {
-    }
-
     private void Start()
     {
         this.cam = UnityEngine.GameObject.FindGameObjectWithTag("MainCamera");

@@ -16,7 +16,7 @@ public class hajimekara : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		fade = GameObject.FindGameObjectWithTag("fadeout").gameObject;
+		fade = GameObject.FindGameObjectWithTag("fadeout");
 		tuduki = GameObject.FindGameObjectWithTag("tudukikara");
 		osusume = GameObject.FindGameObjectWithTag("osusume");
 		bgmop = GameObject.FindGameObjectWithTag("bgm");

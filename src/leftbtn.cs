@@ -22,8 +22,8 @@ public class leftbtn : MonoBehaviour {
 
 
 		// The screen terms cancel, so this is 0.1 and 0.23 in viewport space on any screen.
-		float PosX = Screen.width*(0.1f/(float)Screen.width);
-		float PosY = Screen.height*(0.23f/(float)Screen.height);
+		float PosX = Screen.width*(0.1f/Screen.width);
+		float PosY = Screen.height*(0.23f/Screen.height);
 		transform.position=new Vector3(PosX,PosY,0);
 
 

@@ -19,7 +19,7 @@ public class tudukikara : MonoBehaviour {
 		hajime = GameObject.FindGameObjectWithTag("hajimekara");
 		osusume = GameObject.FindGameObjectWithTag("osusume");
 		
-		fade = GameObject.FindGameObjectWithTag("fadeout").gameObject;
+		fade = GameObject.FindGameObjectWithTag("fadeout");
 		fade.guiTexture.pixelInset = new Rect(-Screen.width/2f,-Screen.height/2f,Screen.width,Screen.height);
 		fade.guiTexture.color = new Color(0,0,0,0);
 	}
