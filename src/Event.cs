@@ -130,7 +130,7 @@ public class Event : MonoBehaviour {
 		genkanlight2.light.enabled = false;
 		// oba stays inactive until a scene places it and calls SetActive(true) before moving or
 		// animating it.
-		oba.gameObject.SetActive(false);
+		oba.SetActive(false);
 	}
 	
 	void Update () {
@@ -198,7 +198,7 @@ public class Event : MonoBehaviour {
 				fade.guiTexture.enabled = true;
 				PL.transform.position = new Vector3(2.732f, 1.36f, 2.29f);
 				PL.transform.rotation = Quaternion.Euler(0.0f,180.0f,0.0f);
-				oba.gameObject.SetActive(true);
+				oba.SetActive(true);
 				oba.transform.position = new Vector3(-56.1f, 1.044f, 4.318f);
 				oba.transform.rotation = Quaternion.Euler(0.0f,0.0f,0.0f);
 				oba.animation.Play("idle");
@@ -1078,7 +1078,7 @@ public class Event : MonoBehaviour {
 				fade.guiTexture.enabled = true;
 				PL.transform.position = new Vector3(57.4f, 1.01f, 33.72f);
 				PL.transform.rotation = Quaternion.Euler(0.0f,180.0f,0.0f);
-				oba.gameObject.SetActive(true);
+				oba.SetActive(true);
 				oba.transform.position = new Vector3(57.38f, 0.825f, 31.68f);
 				oba.transform.rotation = Quaternion.Euler(0.0f,0.0f,0.0f);
 				oba.animation.Play("idle");
@@ -1272,7 +1272,7 @@ public class Event : MonoBehaviour {
 				girllight.light.range = 2.3f;
 				butudan.renderer.enabled = true;
 
-				oba.gameObject.SetActive(true);
+				oba.SetActive(true);
 				oba.transform.position = new Vector3(-56.1f, 1.044f, 4.318f);
 				oba.transform.rotation = Quaternion.Euler(0.0f,0.0f,0.0f);
 				oba.animation.Play("idle");
@@ -1847,7 +1847,7 @@ public class Event : MonoBehaviour {
 				// Flag 29 stays 1 only while the attic shot is on screen. Case 11 clears it once
 				// the fade has covered the switch.
 				Game.game_flag[29] = 1;
-				oba.gameObject.SetActive(true);
+				oba.SetActive(true);
 				oba.transform.position = new Vector3(-56.1f, 1.044f, 4.318f);
 				oba.transform.rotation = Quaternion.Euler(0.0f,0.0f,0.0f);
 				oba.animation.Play("idle");
