@@ -187,9 +187,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        internal bool playing;
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        // Nothing draws particles here, so starting and stopping them has nothing to change.
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Collider : Component
